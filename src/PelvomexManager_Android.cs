@@ -832,10 +832,9 @@ namespace Pelvomex
             if(PelvomexManager.StickSimLock)
                 return;
 
-            // The dominance test compares abs(stickx) with the signed sticky. For example, stickx
-            // = -0.7 and sticky = 0.8 fails, but stickx = -0.7 and sticky = -0.9 passes, because
-            // any negative sticky is smaller.
-            if (PelvomexManager.stickx < -0.5 && Math.Abs(PelvomexManager.stickx) >= PelvomexManager.sticky)
+            // The dominance test compares abs(stickx) with abs(sticky), so only the axis pushed
+            // further may act. For example, stickx = -0.7 fails against both sticky = 0.8 and -0.8.
+            if (PelvomexManager.stickx < -0.5 && Math.Abs(PelvomexManager.stickx) >= Math.Abs(PelvomexManager.sticky))
             {
                 if (!PelvomexManager.sticksim_dir4[0])
                 {
@@ -858,7 +857,7 @@ namespace Pelvomex
                     }
                 }
             }
-            else if (PelvomexManager.stickx > -0.5 && PelvomexManager.stickx <= 0 && Math.Abs(PelvomexManager.stickx) >= PelvomexManager.sticky)
+            else if (PelvomexManager.stickx > -0.5 && PelvomexManager.stickx <= 0 && Math.Abs(PelvomexManager.stickx) >= Math.Abs(PelvomexManager.sticky))
             {
                 if (PelvomexManager.sticksim_dir4[0])
                 {
@@ -879,7 +878,7 @@ namespace Pelvomex
                 }
             }
 
-            if (PelvomexManager.stickx > 0.5 && Math.Abs(PelvomexManager.stickx) >= PelvomexManager.sticky)
+            if (PelvomexManager.stickx > 0.5 && Math.Abs(PelvomexManager.stickx) >= Math.Abs(PelvomexManager.sticky))
             {
                 if (!PelvomexManager.sticksim_dir4[1])
                 {
@@ -899,7 +898,7 @@ namespace Pelvomex
                     }
                 }
             }
-            else if (PelvomexManager.stickx < 0.5 && PelvomexManager.stickx >= 0 && Math.Abs(PelvomexManager.stickx) >= PelvomexManager.sticky)
+            else if (PelvomexManager.stickx < 0.5 && PelvomexManager.stickx >= 0 && Math.Abs(PelvomexManager.stickx) >= Math.Abs(PelvomexManager.sticky))
             {
                 if (PelvomexManager.sticksim_dir4[1])
                 {
@@ -923,7 +922,7 @@ namespace Pelvomex
             // The vertical axes use codes 19 and 20 with the opposite sign pairing from the hat in
             // HIDKeyCode. Here a negative sticky gives code 19, while a negative 6TH hat axis
             // gives code 20.
-            if (PelvomexManager.sticky < -0.5 && Math.Abs(PelvomexManager.sticky) >= PelvomexManager.stickx)
+            if (PelvomexManager.sticky < -0.5 && Math.Abs(PelvomexManager.sticky) >= Math.Abs(PelvomexManager.stickx))
             {
                 if (!PelvomexManager.sticksim_dir4[2])
                 {
@@ -943,7 +942,7 @@ namespace Pelvomex
                     }
                 }
             }
-            else if (PelvomexManager.sticky > -0.5 && PelvomexManager.sticky <= 0 && Math.Abs(PelvomexManager.sticky) >= PelvomexManager.stickx)
+            else if (PelvomexManager.sticky > -0.5 && PelvomexManager.sticky <= 0 && Math.Abs(PelvomexManager.sticky) >= Math.Abs(PelvomexManager.stickx))
             {
                 if (PelvomexManager.sticksim_dir4[2])
                 {
@@ -964,7 +963,7 @@ namespace Pelvomex
                 }
             }
 
-            if (PelvomexManager.sticky > 0.5 && Math.Abs(PelvomexManager.sticky) >= PelvomexManager.stickx)
+            if (PelvomexManager.sticky > 0.5 && Math.Abs(PelvomexManager.sticky) >= Math.Abs(PelvomexManager.stickx))
             {
                 if (!PelvomexManager.sticksim_dir4[3])
                 {
@@ -983,7 +982,7 @@ namespace Pelvomex
                     }
                 }
             }
-            else if (PelvomexManager.sticky < 0.5 && PelvomexManager.sticky >= 0 && Math.Abs(PelvomexManager.sticky) >= PelvomexManager.stickx)
+            else if (PelvomexManager.sticky < 0.5 && PelvomexManager.sticky >= 0 && Math.Abs(PelvomexManager.sticky) >= Math.Abs(PelvomexManager.stickx))
             {
                 if (PelvomexManager.sticksim_dir4[3])
                 {
