@@ -118,12 +118,11 @@ namespace Pelvomex.Example
         static bool Call(string name, string[] args)
         {
             foreach (MethodInfo method in typeof(PelvomexManager_Android).GetMethods(BindingFlags.Public | BindingFlags.Static)
-                .Concat(typeof(PelvomexSDK_Android).GetMethods(BindingFlags.Public | BindingFlags.Static)))
+                .Concat(typeof(PelvomexSDK_Android).GetMethods(BindingFlags.Public | BindingFlags.Static))
+                .Where(method => method.Name == name))
             {
                 ParameterInfo[] parameters = method.GetParameters();
                 object[] values;
-                if (method.Name != name)
-                    continue;
                 // An object[] parameter takes the arguments themselves, as the Java call's argument list.
                 if (parameters.Length == 1 && parameters[0].ParameterType == typeof(object[]))
                     values = new object[] { args.Select(JavaArgument).ToArray() };
