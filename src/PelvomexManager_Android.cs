@@ -1017,11 +1017,11 @@ namespace Pelvomex
         {
             int key = 0;
             if (strKey.Equals("Start"))
-                key = 108;
+                key = PelvomexManager.KEYCODE_BUTTON_START;
             else if (strKey.Equals("L1")) 
-                key = 102;
+                key = PelvomexManager.KEYCODE_BUTTON_L1;
             else if (strKey.Equals("R1")) 
-                key = 103;
+                key = PelvomexManager.KEYCODE_BUTTON_R1;
 
             // Once a press has been seen, KeyDownLock keeps reporting it on every later call until
             // something else clears the lock. This lets several callers in the same frame all see
@@ -1052,15 +1052,15 @@ namespace Pelvomex
             int  key = 0;
             if (strKey.Equals("Start"))
             {
-                key = 108;
+                key = PelvomexManager.KEYCODE_BUTTON_START;
             }
             else if (strKey.Equals("L1"))
             {
-                key = 102;
+                key = PelvomexManager.KEYCODE_BUTTON_L1;
             }
             else if (strKey.Equals("R1"))
             {
-                key = 103;
+                key = PelvomexManager.KEYCODE_BUTTON_R1;
             }
 
             // Stays true until KeyUpLock is cleared elsewhere, so repeated calls in one frame
@@ -1087,11 +1087,11 @@ namespace Pelvomex
         {
             int  key = 0;
             if (strKey.Equals("Start"))
-                key = 108;
+                key = PelvomexManager.KEYCODE_BUTTON_START;
             else if (strKey.Equals("L1"))
-                key = 102;
+                key = PelvomexManager.KEYCODE_BUTTON_L1;
             else if (strKey.Equals("R1"))
-                key = 103;
+                key = PelvomexManager.KEYCODE_BUTTON_R1;
                 
             if(!PelvomexManager.keyArray[key])
                 return true;
