@@ -27,10 +27,10 @@ namespace Pelvomex
             // deflection, so 0.5 moves 10 pixels. Nothing clamps x or y to the screen, and
             // MouseGUI simply stops drawing once the pointer leaves it.
             if (Math.Abs(PelvomexManager.stickrx) > 0.1)
-                PelvomexManager.x += (float)(20 * PelvomexManager.stickrx);
+                PelvomexManager.x += 20 * PelvomexManager.stickrx;
 
             if (Math.Abs(PelvomexManager.stickry) > 0.1)
-                PelvomexManager.y += (float)(20 * PelvomexManager.stickry);
+                PelvomexManager.y += 20 * PelvomexManager.stickry;
 
             // The toggle only works outside touch mode and when a cursor texture is set. Because
             // GetKeyDown latches, the toggle may keep flipping while the lock stays set.
