@@ -38,7 +38,7 @@ namespace Pelvomex
         /// <summary>
         /// Hat directions held: 5TH axis negative and positive, 6TH axis negative and positive.
         /// </summary>
-        public static bool[] directionCount = new bool[4];
+        public static bool[] hatDirectionHeld = new bool[4];
         /// <summary>
         /// Left stick directions held by the stick simulation: codes 21, 22, 19 and 20.
         /// </summary>

@@ -622,173 +622,173 @@ namespace Pelvomex
             
 
             // The hat is turned into key presses. A reading below -0.5 presses code 22, and
-            // returning to the range (-0.5, 0] releases it. directionCount remembers the pressed
+            // returning to the range (-0.5, 0] releases it. hatDirectionHeld remembers the pressed
             // state, so each press and release is reported once.
             if (Input.GetAxis("5TH Axis") < -0.5f)
             {
-                if (!PelvomexManager.directionCount[0])
+                if (!PelvomexManager.hatDirectionHeld[0])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 0, 22, Input.GetJoystickNames()[0] };
 
                         PelvomexSDK_Android.HIDKeyEvent(properties);
-                        PelvomexManager.directionCount[0] = true;
+                        PelvomexManager.hatDirectionHeld[0] = true;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[22] = PelvomexManager.keyArray[22];
                         PelvomexManager.keyArray[22] = false;
-                        PelvomexManager.directionCount[0] = true;
+                        PelvomexManager.hatDirectionHeld[0] = true;
                     }
                     
                 }
             }
             else if(Input.GetAxis("5TH Axis") > -0.5 && Input.GetAxis("5TH Axis") <= 0)
             {
-                if (PelvomexManager.directionCount[0])
+                if (PelvomexManager.hatDirectionHeld[0])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 1, 22, Input.GetJoystickNames()[0] };
 
                         PelvomexSDK_Android.HIDKeyEvent(properties);
-                        PelvomexManager.directionCount[0] = false;
+                        PelvomexManager.hatDirectionHeld[0] = false;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[22] = PelvomexManager.keyArray[22];
                         PelvomexManager.keyArray[22] = true;
-                        PelvomexManager.directionCount[0] = false;
+                        PelvomexManager.hatDirectionHeld[0] = false;
                     }
                 }
             }
 
-            // The positive side of the same axis uses code 21 and directionCount[1]. Its release
+            // The positive side of the same axis uses code 21 and hatDirectionHeld[1]. Its release
             // range is [0, 0.5), so an exact 0 reading can release both sides in one frame.
             if (Input.GetAxis("5TH Axis") > 0.5f)
             {
-                if (!PelvomexManager.directionCount[1])
+                if (!PelvomexManager.hatDirectionHeld[1])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 0, 21, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[1] = true;
+                        PelvomexManager.hatDirectionHeld[1] = true;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[21] = PelvomexManager.keyArray[21];
                         PelvomexManager.keyArray[21] = false;
-                        PelvomexManager.directionCount[1] = true;
+                        PelvomexManager.hatDirectionHeld[1] = true;
                     }
                 }
             }
             else if (Input.GetAxis("5TH Axis") < 0.5 && Input.GetAxis("5TH Axis") >= 0)
             {
-                if (PelvomexManager.directionCount[1])
+                if (PelvomexManager.hatDirectionHeld[1])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 1, 21, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[1] = false;
+                        PelvomexManager.hatDirectionHeld[1] = false;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[21] = PelvomexManager.keyArray[21];
                         PelvomexManager.keyArray[21] = true;
-                        PelvomexManager.directionCount[1] = false;
+                        PelvomexManager.hatDirectionHeld[1] = false;
                     }
                 }
             }
 
-            // The same scheme on the 6TH axis: below -0.5 drives code 20 (directionCount[2]), and
-            // above 0.5 drives code 19 (directionCount[3]).
+            // The same scheme on the 6TH axis: below -0.5 drives code 20 (hatDirectionHeld[2]), and
+            // above 0.5 drives code 19 (hatDirectionHeld[3]).
             if (Input.GetAxis("6TH Axis") < -0.5f)
             {
-                if (!PelvomexManager.directionCount[2])
+                if (!PelvomexManager.hatDirectionHeld[2])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 0, 20, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[2] = true;
+                        PelvomexManager.hatDirectionHeld[2] = true;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[20] = PelvomexManager.keyArray[20];
                         PelvomexManager.keyArray[20] = false;
-                        PelvomexManager.directionCount[2] = true;
+                        PelvomexManager.hatDirectionHeld[2] = true;
                     }
                 }
             }
             else if (Input.GetAxis("6TH Axis") > -0.5 && Input.GetAxis("6TH Axis") <= 0)
             {
-                if (PelvomexManager.directionCount[2])
+                if (PelvomexManager.hatDirectionHeld[2])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 1, 20, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[2] = false;
+                        PelvomexManager.hatDirectionHeld[2] = false;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[20] = PelvomexManager.keyArray[20];
                         PelvomexManager.keyArray[20] = true;
-                        PelvomexManager.directionCount[2] = false;
+                        PelvomexManager.hatDirectionHeld[2] = false;
                     }
                 }
             }
 
             if (Input.GetAxis("6TH Axis") > 0.5f)
             {
-                if (!PelvomexManager.directionCount[3])
+                if (!PelvomexManager.hatDirectionHeld[3])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 0, 19, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[3] = true;
+                        PelvomexManager.hatDirectionHeld[3] = true;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[19] = PelvomexManager.keyArray[19];
                         PelvomexManager.keyArray[19] = false;
-                        PelvomexManager.directionCount[3] = true;
+                        PelvomexManager.hatDirectionHeld[3] = true;
                     }
                 }
             }
             else if (Input.GetAxis("6TH Axis") < 0.5 && Input.GetAxis("6TH Axis") >= 0)
             {
-                if (PelvomexManager.directionCount[3])
+                if (PelvomexManager.hatDirectionHeld[3])
                 {
                     if (PelvomexManager.isTouchMode)
                     {
                         object[] properties = { 1, 19, Input.GetJoystickNames()[0] };
                         PelvomexSDK_Android.HIDKeyEvent(properties);
 
-                        PelvomexManager.directionCount[3] = false;
+                        PelvomexManager.hatDirectionHeld[3] = false;
                         return;
                     }
                     else
                     {
                         PelvomexManager.prekeyArray[19] = PelvomexManager.keyArray[19];
                         PelvomexManager.keyArray[19] = true;
-                        PelvomexManager.directionCount[3] = false;
+                        PelvomexManager.hatDirectionHeld[3] = false;
                     }
                 }
             }

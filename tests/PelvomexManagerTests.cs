@@ -26,7 +26,7 @@ namespace Pelvomex.Tests
             Array.Fill(PelvomexManager.prekeyArray, true);
             Array.Clear(PelvomexManager.KeyDownLock);
             Array.Clear(PelvomexManager.KeyUpLock);
-            Array.Clear(PelvomexManager.directionCount);
+            Array.Clear(PelvomexManager.hatDirectionHeld);
             Array.Clear(PelvomexManager.sticksim_dir4);
             Array.Clear(PelvomexManager.axisvalue);
             PelvomexManager.stickx = PelvomexManager.sticky = PelvomexManager.stickrx = PelvomexManager.stickry = 0;
