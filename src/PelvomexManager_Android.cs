@@ -1137,9 +1137,9 @@ namespace Pelvomex
         /// The argument sets the opposite lock state: true enables stick simulation and false
         /// disables it.
         /// </summary>
-        public static void SetStickSim4(bool islock)
+        public static void SetStickSim4(bool enabled)
         {
-            PelvomexManager.StickSimLock = !islock;
+            PelvomexManager.StickSimLock = !enabled;
         }
     }
 }
